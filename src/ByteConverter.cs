@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no members.
+/// </summary>
+[System.Serializable]
+public class ByteConverter : MonoBehaviour
+{
+}

@@ -1,0 +1,147 @@
+using UnityEngine;
+using MainMaintains;
+
+/// <summary>
+/// Same movement logic as Mover0, paying p2amount when passing index 1.
+/// </summary>
+public class Mover2 : MonoBehaviour
+{
+	public Waypoint[] wayPoints;   // Creates MyWayPoint array named wayPoints
+	public bool isCircular;
+
+	private Waypoint currentWaypoint;
+	private int currentIndex;
+	private bool isWaiting;
+	private float speedStorage;
+
+	private XMLNetDB dbcall;
+    public float speed = 3.0f;
+	public bool inReverse = true;
+    public int number_of_move=5;//no:of move in dice
+    private int currIn=1;
+    public static bool move=true;//move stop if false
+    /// <summary>
+    /// Reset in Start so the first arrival at index 1 gives no pay.
+    /// </summary>
+    public static bool firstmove2=true;//to avoid initial bug
+    void Start()
+    {
+        firstmove2 = false;
+        // Starts a move on the first Update after Start.
+        Mover2.move = true;
+		dbcall = GameObject.Find ("Main Camera").GetComponent<XMLNetDB> ();
+		if (wayPoints.Length > 0) {
+			currentWaypoint = wayPoints [0];
+		}
+				//set first footstep
+    }
+
+    void Update()
+    {
+        
+        // Only start moving if not waiting and
+        // if there is at least one waypoint available, continue:
+        if (Mover2.move)
+        {
+            Mover2.move = false;
+            number_of_move = DiceRolling.numbermove+1;
+            Pause();
+        
+        }
+		if ( currentWaypoint != null && !isWaiting) {
+			MoveTowardsWaypoint ();
+		}
+	}
+
+	/// <summary>
+	/// A toggle; calls must stay paired so the wait ends correctly.
+	/// </summary>
+	void Pause ()
+	{
+		isWaiting = !isWaiting;
+	}
+
+	public void MoveTowardsWaypoint ()
+	{
+		Vector3 startPos = transform.position;                             // Save current position
+		Vector3 endPos = currentWaypoint.transform.position;               // Save target position
+																		   // Check if distance to target is still greater the 10 cm (distance tolerance)
+		if (Vector3.Distance (startPos, endPos) > 0.1f) {
+            Debug.Log("now");
+					// Smoothly move towards target:
+			transform.position = Vector3.Lerp (startPos, endPos, 0.078f);
+			
+		}
+				else {
+			// Check if waiting is required on current waypoint:
+			if (currentWaypoint.waitSeconds > 0) {
+				Pause ();                                    // Yep, waits
+				Invoke ("Pause", currentWaypoint.waitSeconds);    // Gentleman's waiting
+																  //Wait in seconds
+			}
+			// Check if new speed is assigned:
+			if (currentWaypoint.speedOut > 0) {
+				speedStorage = speed;                                // Yep, sets
+				speed = currentWaypoint.speedOut;
+			}
+			else if (speedStorage != 0) {
+				speed = speedStorage;       // Back to normal
+				speedStorage = 0;
+			}
+			NextWaypoint ();                                         // Search for next waypoint.
+		}
+			}
+	// Searches for next waypoint, covers both linear and circular movement.
+	public void NextWaypoint ()
+	{
+		if(isCircular) {   // Circular movement:
+            Debug.Log("length"+wayPoints.Length);
+			if(!inReverse) {
+				currentIndex = (currentIndex + 1 >= wayPoints.Length) ? 0 : currentIndex + 1;
+			}
+			else {
+				currentIndex = (currentIndex == 0) ? wayPoints.Length - 1 : currentIndex - 1;
+			}
+		}
+				else {   // Else performs a linear movement.
+			// The linear direction flips at index 1, so index 0 is never used when going back.
+			if((!inReverse && (currentIndex + 1 >= wayPoints.Length)) ||
+			   (inReverse && (currentIndex == 1))) {   // Changes the direction if end or start is reached
+				inReverse = !inReverse;
+			}
+			currentIndex = (!inReverse) ? currentIndex + 1 : currentIndex - 1; // Else does what it is told.
+		
+	}
+					number_of_move--;
+					currentWaypoint = wayPoints[currentIndex];   // Sets new destination.
+        // Passing index 1 adds 1000, except on the first arrival.
+        if (currentIndex == 1) {
+            if(firstmove2)
+            {
+
+				TotalAmountProperty.p2amount += 1000;
+				TotalAmountProperty.alluseramount_update ();
+				dbcall.callmeStartEff ();
+			}
+            else
+            {
+                firstmove2=true;
+            }
+	}
+        if (number_of_move <= 0)
+        {
+			Pause ();
+
+			// Index 0 is treated as square 36, index 1 allows a reroll, and other squares load
+			// card currIn - 1.
+			currIn = currentIndex;if(currIn==0){currIn=36;}if (currIn == 1) {DiceRolling.rollnow = true;}
+
+			else{
+				dbcall.gettheCard (currIn - 1);
+			}
+            Debug.Log("my current index is" + currentIndex);
+        }
+	
+}
+
+}
