@@ -36,8 +36,7 @@ public class AudioManager : MonoBehaviour {
     public void dice_sound()
     {
          Debug.Log("audio start");
-        // Both sounds check the "soundcoin" flag, not the "soundTest" flag that the slider sets.
-        if (MoveController.GetBool("soundcoin"))
+        if (MoveController.GetBool("soundTest"))
         {
             dice_sounds.Play();
             Debug.Log("audio play");
@@ -45,7 +44,7 @@ public class AudioManager : MonoBehaviour {
     }
     public void coin_sound()
     {
-        if (MoveController.GetBool("soundcoin"))
+        if (MoveController.GetBool("soundTest"))
         {
             coinSound.Play();
         }

@@ -205,6 +205,8 @@ namespace Evvirio
 
         public void GameContinue()
         {
+            // Quticheck is set only when Load found a saved game; with none the menu stays.
+            if (Quticheck)
             Mainpanel.SetActive(false);
         }
         //==========================================아이콘

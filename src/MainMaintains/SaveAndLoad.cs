@@ -35,7 +35,7 @@ public class PlayerDataInfo
     public int rest_p4;
     public string username;
     /// <summary>
-    /// Per-player flags copied from MoveController bools with the same names.
+    /// Per-player roll flags copied from MoveController bools "P1".."P4".
     /// </summary>
     public bool p1;
     public bool p2;
@@ -144,10 +144,10 @@ public class SaveAndLoad : MonoBehaviour
         data.rest_p3 = MoveController.rest_p3;
         data.rest_p4 = MoveController.rest_p4;
         data.whonext = MoveController.whonext;
-        data.p1 = MoveController.GetBool("p1");
-        data.p2 = MoveController.GetBool("p2");
-        data.p3 = MoveController.GetBool("p3");
-        data.p4 = MoveController.GetBool("p4");
+        data.p1 = MoveController.GetBool("P1");
+        data.p2 = MoveController.GetBool("P2");
+        data.p3 = MoveController.GetBool("P3");
+        data.p4 = MoveController.GetBool("P4");
         data.gamecontinue = MoveController.GetBool("gamecontinue");
         data.currentIndex=mcall.currentIndexLast;
         data.move = Mover.move;
@@ -220,10 +220,10 @@ public class SaveAndLoad : MonoBehaviour
             MoveController.rest_p3 = data.rest_p3;
             MoveController.rest_p4 = data.rest_p4;
             MoveController.whonext = data.whonext;
-            MoveController.SetBool("p1", data.p1);
-            MoveController.SetBool("p2", data.p2);
-            MoveController.SetBool("p3", data.p3);
-            MoveController.SetBool("p4", data.p4);
+            MoveController.SetBool("P1", data.p1);
+            MoveController.SetBool("P2", data.p2);
+            MoveController.SetBool("P3", data.p3);
+            MoveController.SetBool("P4", data.p4);
             MoveController.SetBool("gamecontinue", data.gamecontinue);
 
             // Methods and usernames are restored before the property display and active player are
@@ -279,6 +279,16 @@ public class SaveAndLoad : MonoBehaviour
     public void loadfrom()
     {
         Load();
+    }
+    /// <summary>
+    /// Quitting while a game is in progress (MainController.Quticheck) keeps it for Continue.
+    /// </summary>
+    void OnApplicationQuit()
+    {
+        if (MainController.Quticheck)
+        {
+            Save();
+        }
     }
 }
 //only lets the save data types be read back from the save file
