@@ -29,6 +29,7 @@ public class Mover0 : MonoBehaviour
     void Start()
     {
         firstmove0 = false;
+        Mover0.move = true;
 		dbcall = GameObject.Find ("Main Camera").GetComponent<XMLNetDB> ();
 		if (wayPoints.Length > 0) {
 			currentWaypoint = wayPoints [0];

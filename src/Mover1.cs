@@ -27,8 +27,8 @@ public class Mover1 : MonoBehaviour
     void Start()
     {
         firstmove1 = false;
-        // Sets move to true in Start, so this token starts a move on its first Update, which
-        // Mover0 does not do.
+        // Sets move to true in Start, as Mover0 does, so the first Update pauses this token on
+        // its first waypoint until a roll.
         Mover1.move = true;
 		dbcall = GameObject.Find ("Main Camera").GetComponent<XMLNetDB> ();
 		if (wayPoints.Length > 0) {
