@@ -45,7 +45,8 @@ public class Mover0 : MonoBehaviour
         if (Mover0.move)
         {
             Mover0.move = false;
-            number_of_move = DiceRolling.numbermove+1;
+            // Only the first move counts the waypoint the token starts on as a step.
+            number_of_move = firstmove0 ? DiceRolling.numbermove : DiceRolling.numbermove+1;
             Pause();
         
         }

@@ -45,7 +45,7 @@ public class Mover1 : MonoBehaviour
         if (Mover1.move)
         {
             Mover1.move = false;
-            number_of_move = DiceRolling.numbermove+1;
+            number_of_move = firstmove1 ? DiceRolling.numbermove : DiceRolling.numbermove+1;
             Pause();
         
         }

@@ -44,7 +44,7 @@ public class Mover2 : MonoBehaviour
         if (Mover2.move)
         {
             Mover2.move = false;
-            number_of_move = DiceRolling.numbermove+1;
+            number_of_move = firstmove2 ? DiceRolling.numbermove : DiceRolling.numbermove+1;
             Pause();
         
         }

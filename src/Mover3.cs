@@ -45,7 +45,7 @@ public class Mover3 : MonoBehaviour
         if (Mover3.move)
         {
             Mover3.move = false;
-            number_of_move = DiceRolling.numbermove+1;
+            number_of_move = firstmove3 ? DiceRolling.numbermove : DiceRolling.numbermove+1;
             Pause();
         
         }

@@ -190,8 +190,7 @@ namespace GameTests
             Assert.Contains("Ben: $12200", shown);
             Assert.Contains("panels: \n", shown);
 
-            // A later roll walks face + 2 squares (see the movers' count).
-            PeerRolls(1);
+            PeerRolls(2);
             shown = Run("show");
             Assert.Contains("tokens: p1 on 8,", shown);
             Assert.Contains("Ann: $11800", shown);
@@ -203,7 +202,7 @@ namespace GameTests
         {
             Join(1);
             PeerRolls(4);
-            PeerRolls(0);
+            PeerRolls(1);
             string shown = Run("show");
             Assert.Contains("tokens: p1 on 7,", shown);
             Assert.Contains("Ann: $11500", shown);
@@ -217,15 +216,15 @@ namespace GameTests
                 TotalAmountProperty.whohaveproperty[land] = 0;
             for (int round = 0; round < 5; round++)
             {
-                // 6 squares each: the first roll walks face + 1, later ones face + 2.
-                Seed(round == 0 ? 5 : 4);
+                // 6 squares each.
+                Seed(5);
                 Roll();
                 Run("tap Done");
                 Assert.Equal(new byte[] { NEXTTURN, 1 }, Received().Single());
                 Send(NEXTTURN, 0);
             }
             Run("show");
-            Seed(4);
+            Seed(5);
             Roll();
             string shown = Run("show");
             Assert.Contains("tokens: p1 on 0,", shown);

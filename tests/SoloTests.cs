@@ -43,17 +43,17 @@ namespace GameTests
             Run("tap Continue");
         }
 
-        /// <summary>Puts a token on a square as a saved game keeps it.</summary>
+        /// <summary>Puts a token on a square, past its first move, as a saved game keeps it.</summary>
         static void PutOn(int player, int square)
         {
             Vector3 at = Host.waypoints[square].transform.position;
             float[] p = { at.x, at.y, at.z };
             GameObject token = Host.tokens[player];
-            token.GetComponent<WaypointMover>().currentIndexLast = square;
-            if (player == 0) token.GetComponent<Mover>().current_p = p;
-            if (player == 1) token.GetComponent<P1Mover>().p1_current_p = p;
-            if (player == 2) token.GetComponent<P2Mover>().p2_current_p = p;
-            if (player == 3) token.GetComponent<P3Mover>().p3_current_p = p;
+            token.GetComponent<WaypointMover>().currentIndexLast = (square + 1) % 36;
+            if (player == 0) { token.GetComponent<Mover>().current_p = p; Mover.firstmove = true; }
+            if (player == 1) { token.GetComponent<P1Mover>().p1_current_p = p; P1Mover.p1firstmove = true; }
+            if (player == 2) { token.GetComponent<P2Mover>().p2_current_p = p; P2Mover.p2firstmove = true; }
+            if (player == 3) { token.GetComponent<P3Mover>().p3_current_p = p; P3Mover.p3firstmove = true; }
         }
 
         /// <summary>Squares 1 to 6: a first move from the start square lands on one of them.</summary>
@@ -291,7 +291,7 @@ namespace GameTests
         [Fact]
         public void PassingStartPaysAndStoppingOnItGivesAnotherRoll()
         {
-            Saved(() => { PutOn(0, 34); Mover.firstmove = true; });
+            Saved(() => PutOn(0, 34));
             Run("swipe");
             Run("wait 5");
             string again = Run("show");

@@ -16,7 +16,7 @@ namespace Evvirio
         public static int stop_p1, stop_p2, stop_p3, stop_p4;
         public static int rest_p1, rest_p2, rest_p3, rest_p4;
         public static int whonext = 0;
-        /// <summary>Squares of the last roll, face + 1; the movers walk one more waypoint.</summary>
+        /// <summary>Squares of the last roll, face + 1.</summary>
         public static int numbermove = 0;
 
         void Start()

@@ -4,10 +4,11 @@ namespace Evvirio
 {
     /// <summary>
     /// The waypoint walk of a solo token, as the online Mover0..Mover3 do it: a roll sets the
-    /// player's static move flag and the token walks MoveController.numbermove + 1 waypoints,
-    /// counting the one it stands on. currentIndex runs one waypoint ahead of the token. Arriving
-    /// at the start square (index 1) pays the player 1000, except the first arrival. Stopping on
-    /// the start square gives another roll; any other square asks XMLDatabase for its card.
+    /// player's static move flag and the token walks MoveController.numbermove squares (its first
+    /// move counts the waypoint it starts on as one more). currentIndex runs one waypoint ahead of
+    /// the token. Arriving at the start square (index 1) pays the player 1000, except the first
+    /// arrival. Stopping on the start square gives another roll; any other square asks XMLDatabase
+    /// for its card.
     /// </summary>
     public abstract class WaypointMover : MonoBehaviour
     {
@@ -17,7 +18,7 @@ namespace Evvirio
         public float speed = 3.0f;
         public int number_of_move = 5;
         public int currentIndex;
-        /// <summary>The square the token landed on, which the save file keeps.</summary>
+        /// <summary>currentIndex when the token last landed, which the save file keeps.</summary>
         public int currentIndexLast;
 
         private Waypoint currentWaypoint;
@@ -54,7 +55,7 @@ namespace Evvirio
             if (moveflag)
             {
                 moveflag = false;
-                number_of_move = MoveController.numbermove + 1;
+                number_of_move = firstflag ? MoveController.numbermove : MoveController.numbermove + 1;
                 Pause();
             }
             if (currentWaypoint != null && !isWaiting)
@@ -157,7 +158,7 @@ namespace Evvirio
                 // Index 0 counts as square 36; index 1 (the start square) gives the same player
                 // another roll, other squares load card currIn - 1.
                 currIn = currentIndex; if (currIn == 0) { currIn = 36; }
-                currentIndexLast = currIn - 1;
+                currentIndexLast = currentIndex;
                 keep_pos();
                 if (currIn == 1)
                 {
@@ -179,7 +180,7 @@ namespace Evvirio
         }
 
         /// <summary>
-        /// Puts the token back on its saved square, currentIndex, at the saved position.
+        /// Puts the token back at its saved position, heading for waypoint currentIndex.
         /// </summary>
         protected void pos_now()
         {
