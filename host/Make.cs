@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Xml;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -86,6 +87,25 @@ namespace GameHost
             return w;
         }
 
+        /// <summary>
+        /// One tile on the square of each property card of the board data, named as the card,
+        /// showing the unowned sprite.
+        /// </summary>
+        public static GameObject[] Tiles(Sprite unowned)
+        {
+            XmlDocument board = new XmlDocument();
+            board.LoadXml(Resources.Load<TextAsset>("BoardData").text);
+            return board.SelectNodes("board/card").Cast<XmlElement>()
+                .Where(card => card.GetAttribute("kind") == "property")
+                .Select(card =>
+                {
+                    Vector3 at = Host.waypoints[int.Parse(card.GetAttribute("index"))].transform.position;
+                    GameObject tile = Obj(card.GetAttribute("name"), null, at.x, at.y);
+                    With<SpriteRenderer>(tile).sprite = unowned;
+                    return tile;
+                }).ToArray();
+        }
+
         /// <summary>A token on waypoint 0 with a sprite and its mover; Host.tokens keeps it for show.</summary>
         public static T Token<T>(string name) where T : Component, new()
         {
@@ -108,6 +128,12 @@ namespace GameHost
             With<AudioSource>(collider);
             With<Rigidbody>(collider);
             return dice;
+        }
+
+        /// <summary>The die's sprites: faces 0 to 5 show one to six pips, 6 to 10 are blurs of the roll.</summary>
+        public static Sprite[] DieFaces()
+        {
+            return Enumerable.Range(0, 11).Select(k => new Sprite(k < 6 ? "face" + (k + 1) : "blur" + k)).ToArray();
         }
     }
 }

@@ -1,5 +1,3 @@
-using System.Linq;
-using System.Xml;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -79,20 +77,12 @@ namespace GameHost
 
             GameObject dice = Make.Die();
             DiceRolling roller = Make.With<DiceRolling>(dice);
-            roller.Dice = Enumerable.Range(0, 11).Select(k => new Sprite(k < 6 ? "face" + (k + 1) : "blur" + k)).ToArray();
+            roller.Dice = Make.DieFaces();
             roller.rigidbody = dice.GetComponent<Rigidbody2D>();
 
             Waypoint[] path = Make.Waypoints();
-            XmlDocument board = new XmlDocument();
-            board.LoadXml(Resources.Load<TextAsset>("BoardData").text);
-            foreach (XmlElement c in board.SelectNodes("board/card"))
-            {
-                if (c.GetAttribute("kind") != "property") continue;
-                Vector3 at = path[int.Parse(c.GetAttribute("index"))].transform.position;
-                GameObject tile = Make.Obj(c.GetAttribute("name"), null, at.x, at.y);
-                Make.With<SpriteRenderer>(tile).sprite = new Sprite("unowned");
+            foreach (GameObject tile in Make.Tiles(new Sprite("unowned")))
                 Make.With<GetPropertyDetails>(tile);
-            }
 
             Mover0 m0 = Make.Token<Mover0>("p1"); m0.wayPoints = path; m0.isCircular = true; m0.inReverse = false;
             Mover1 m1 = Make.Token<Mover1>("p2"); m1.wayPoints = path; m1.isCircular = true; m1.inReverse = false;

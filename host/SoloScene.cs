@@ -1,4 +1,3 @@
-using System.Xml;
 using Evvirio;
 using MainMaintains;
 using Scripts.CommonScripts;
@@ -107,19 +106,12 @@ namespace GameHost
 
             GameObject dice = Make.Die();
             Evvirio.DiceRolling roller = Make.With<Evvirio.DiceRolling>(dice);
-            roller.Dice = Make.Sprites("dice", 11);
+            roller.Dice = Make.DieFaces();
             roller.rigidbody = dice.GetComponent<Rigidbody2D>();
 
             // The path, one tile on the square of each property, and the four tokens.
             Waypoint[] path = Make.Waypoints();
-            XmlDocument board = new XmlDocument();
-            board.LoadXml(Resources.Load<TextAsset>("BoardData").text);
-            foreach (XmlElement card in board.GetElementsByTagName("card"))
-                if (card.GetAttribute("kind") == "property")
-                {
-                    Vector3 at = path[int.Parse(card.GetAttribute("index"))].transform.position;
-                    Make.With<SpriteRenderer>(Make.Obj(card.GetAttribute("name"), null, at.x, at.y)).sprite = db.TransfImg;
-                }
+            Make.Tiles(db.TransfImg);
             foreach (WaypointMover mover in new WaypointMover[] { Make.Token<Mover>("p1"), Make.Token<P1Mover>("p2"), Make.Token<P2Mover>("p3"), Make.Token<P3Mover>("p4") })
             {
                 mover.wayPoints = path;

@@ -124,7 +124,7 @@ namespace GameTests
             Assert.Contains("p1 on 0", rolling);
             Run("wait 1.1");
             int squares = MoveController.numbermove;
-            Assert.Equal("dice" + (squares - 1), SpriteOf("Dice"));
+            Assert.Equal("face" + squares, SpriteOf("Dice"));
             Assert.Contains("p1 moving", Run("show"));
             Run("swipe");
             Run("wait 6");
