@@ -103,7 +103,11 @@ namespace GameHost
                 default:
                     return "commands: tap BUTTON, click OBJECT, slide SLIDER VALUE, type FIELD TEXT, swipe, wait SECONDS, show, quit";
             }
+            int level = Engine.loadedLevel;
             Engine.Frame();
+            // A scene loaded at the end of that frame gets its first frame before the next command,
+            // as no tap can come sooner in Unity.
+            if (Engine.loadedLevel != level) Engine.Frame();
             return string.Empty;
         }
 

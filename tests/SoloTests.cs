@@ -24,7 +24,6 @@ namespace GameTests
         static void Open()
         {
             Run("tap PlaySolo");
-            Run("wait 0.1");
         }
 
         static void Start()
