@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using MainMaintains;
 using UnityEngine.UI;
 
 /// <summary>
@@ -15,11 +16,11 @@ public class StatusManager : MonoBehaviour {
 
     public static void SetBool(string key, bool state)
     {
-        PlayerPrefs.SetInt(key, state ? 1 : 0);
+        MainMenuScense.SetBoolMain(key, state);
     }
     public static bool GetBool(string key)
     {
-        return PlayerPrefs.GetInt(key) == 1;
+        return MainMenuScense.GetBoolMain(key);
     }
 
     /// <summary>

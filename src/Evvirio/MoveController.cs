@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using MainMaintains;
 
 namespace Evvirio
 {
@@ -40,22 +41,17 @@ namespace Evvirio
             who_active_now();
         }
 
+        /// <summary>
+        /// Flags in PlayerPrefs, as the menu keeps its own.
+        /// </summary>
         public static void SetBool(string key, bool state)
         {
-            PlayerPrefs.SetInt(key, state ? 1 : 0);
+            MainMenuScense.SetBoolMain(key, state);
         }
 
-        /// <summary>
-        /// Only a stored 1 counts as true; a missing key reads false.
-        /// </summary>
         public static bool GetBool(string key)
         {
-            int tmp = PlayerPrefs.GetInt(key);
-            if (tmp == 1)
-            {
-                return true;
-            }
-            return false;
+            return MainMenuScense.GetBoolMain(key);
         }
 
         /// <summary>
