@@ -132,13 +132,15 @@ namespace GameHost
                 if (text != null && text.text.Length > 0) s.AppendLine("  " + o.name + ": " + text.text + Dimmed(o));
             }
             s.AppendLine("buttons: " + string.Join(", ", shown.Where(o => o.GetComponent<Button>() != null).Select(o => o.name + Dimmed(o))));
+            s.AppendLine("images: " + string.Join(", ", shown.Where(o => o.GetComponent<Button>() == null).Select(o => o.GetComponent<Image>())
+                .Where(i => i != null && i.sprite != null && i.color.a > 0).Select(i => i.name + "=" + i.sprite.name + Dimmed(i.gameObject))));
             GameObject dice = GameObject.Find("Dice");
             if (dice != null && dice.GetComponent<SpriteRenderer>()?.sprite != null)
                 s.AppendLine("die: " + dice.GetComponent<SpriteRenderer>().sprite.name);
             if (tokens.Count > 0)
                 s.AppendLine("tokens: " + string.Join(", ", tokens.Select(t => t.name + " " + Square(t))));
             if (owners != null)
-                s.AppendLine("owners: " + string.Join(", ", owners().Select(kv => kv.Key + "=" + kv.Value)));
+                s.AppendLine("owners: " + string.Join(", ", owners().Select(kv => kv.Key + "=" + kv.Value + Tinted(kv.Key))));
             s.Append("played: " + string.Join(", ", Engine.played));
             Engine.played.Clear();
             if (Engine.errors.Count > 0)
@@ -154,6 +156,13 @@ namespace GameHost
         {
             Graphic g = o.GetComponent<Graphic>();
             return g != null && g.color.a < 1f ? " (dimmed)" : string.Empty;
+        }
+
+        /// <summary>A tile drawn with a tint, as the solo game marks a sold-off tile.</summary>
+        static string Tinted(string tile)
+        {
+            Color32 c = GameObject.Find(tile).GetComponent<SpriteRenderer>().color;
+            return c.r == 255 && c.g == 255 && c.b == 255 ? string.Empty : " (tinted)";
         }
 
         /// <summary>The square a token stands on, or "moving" between squares.</summary>

@@ -36,7 +36,11 @@ namespace GameHost
             foreach (string image in new[] { "UserImg", "p1Img", "p2Img", "p3Img", "ks_h_img", "p1house", "p2house", "p3house" })
                 Make.Img(image, canvas);
             foreach (string cover in new[] { "p1Img_c", "p2Img_c", "p3Img_c" })
-                Make.Img(cover, canvas).color = new Color(1, 1, 1, 0);
+            {
+                Image image = Make.Img(cover, canvas);
+                image.sprite = new Sprite("knockedout");
+                image.color = new Color(1, 1, 1, 0);
+            }
             main.UserName = GameObject.Find("UserName").GetComponent<Text>();
             main.playerParticle = Make.Particles("playereffect", 4, canvas);
 

@@ -30,6 +30,7 @@ namespace GameTests
         {
             string output = Host.Run(command);
             Assert.Empty(Engine.errors);
+            Assert.DoesNotContain("script errors", output);
             return output;
         }
 

@@ -414,6 +414,8 @@ namespace GameTests
             Own(1, "Tokyo");
             MyTotalAmount.Mortproperty["Tokyo"] = 1;
             MyTotalAmount.livep4 = true;
+            GameObject.Find("Tokyo").GetComponent<SpriteRenderer>().color = new Color32(141, 120, 120, 255);
+            GameObject.Find("p3Img_c").GetComponent<Image>().color = Color.white;
             string before = Run("show");
             Run("quit");
 
@@ -421,15 +423,13 @@ namespace GameTests
             Open();
             Run("tap Continue");
             string after = Run("show");
-            string[] kept = { "panels", "  ", "buttons", "tokens", "owners" };
+            string[] kept = { "panels", "  ", "buttons", "images", "tokens", "owners" };
             Func<string, string> board = shown => string.Join("\n", shown.Split('\n').Where(l => kept.Any(l.StartsWith)));
             Assert.Equal(board(before), board(after));
             Assert.Contains("UserName: Ann", after);
             Assert.Contains("panels: Donepanel", after);
             Assert.Equal("avatar2", SpriteOf("p1"));
             Assert.Equal("house1", SpriteOf("Porto"));
-            Assert.Equal(120, TintOf("Tokyo").g);
-            Assert.Equal(1f, GameObject.Find("p3Img_c").GetComponent<Image>().color.a);
             Assert.False(MoveController.GetBool("P1"));
 
             Run("tap Done");
