@@ -10,7 +10,6 @@ namespace UnityEngine
     {
         public string name;
         public Sprite(string name) { this.name = name; }
-        public override string ToString() { return name; }
     }
 
     public class SpriteRenderer : Component
@@ -27,9 +26,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public Color startColor = Color.white;
-        public bool isPlaying;
-        public void Play() { isPlaying = true; Engine.played.Add("effect " + gameObject.name); }
-        public void Stop() { isPlaying = false; }
+        public void Play() { Engine.played.Add("effect " + gameObject.name); }
+        /// <summary>Nothing is drawn, so there is nothing to stop.</summary>
+        public void Stop() { }
     }
 
     public class Rigidbody : Component { }

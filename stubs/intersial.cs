@@ -4,11 +4,8 @@ using UnityEngine;
 
 public class intersial : MonoBehaviour
 {
-    public int requests;
-
     public void RequestInterstitial()
     {
-        requests++;
         Engine.played.Add("interstitial requested");
     }
 }
