@@ -90,7 +90,7 @@ namespace GameHost
                     break;
                 case "wait":
                     float seconds;
-                    if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds) || seconds < 0)
+                    if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
                         return "usage: wait SECONDS";
                     Engine.Run(seconds);
                     return string.Empty;

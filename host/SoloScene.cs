@@ -65,7 +65,6 @@ namespace GameHost
             main.m_totamount = Make.Label("TotalAmount", menu);
             main.Rulespanel = Make.Panel("RulesPanel", menu);
             main.Rulespanel.SetActive(false);
-            Make.Label("RulesText", main.Rulespanel, "Roll, buy, take rent; the last one standing wins.");
             Make.Btn("CloseRules", main.Rulespanel, main.Rulesclose);
             Make.Btn("Rules", menu, main.Rulesopen);
             Make.Btn("Start", menu, main.GameStart);

@@ -7,7 +7,6 @@ using UnityEngine;
 public static class AdColony
 {
     static readonly HashSet<string> ready = new HashSet<string>();
-    public static int shown;
 
     public static void Configure(string version, string appId, string[] zoneIds)
     {
@@ -19,7 +18,6 @@ public static class AdColony
     public static bool ShowVideoAd(string zoneId)
     {
         if (!ready.Remove(zoneId)) return false;
-        shown++;
         Engine.played.Add("video ad " + zoneId);
         return true;
     }

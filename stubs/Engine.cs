@@ -27,7 +27,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (parent == null || parent.activeInHierarchy); } }
         public void SetActive(bool value) { active = value; }
         public IEnumerable<Component> Components { get { return components; } }
@@ -204,11 +203,7 @@ namespace UnityEngine
         static void Call(MonoBehaviour b, string method)
         {
             MethodInfo m = b.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            if (m != null) Guard(() =>
-            {
-                object result = m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, null, null);
-                if (result is IEnumerator routine) b.StartCoroutine(routine);
-            });
+            if (m != null) Guard(() => m.Invoke(b, BindingFlags.DoNotWrapExceptions, null, null, null));
         }
 
         /// <summary>Runs a script's code; as in Unity, an exception is logged and play goes on.</summary>

@@ -4,7 +4,7 @@
 //   ROOM_PLAYERS  number of participants, 2 to 4 (default 2); they sit in seats 0 .. n-1
 //   ROOM_SEAT     this client's seat (default 0)
 //   ROOM_PORT     base port (default 47700); seat k listens on ROOM_PORT + k
-//   ROOM_ADDRESS  the address of every seat (default 127.0.0.1; loopback only)
+//   ROOM_ADDRESS  the address of every seat (default 127.0.0.1)
 //   ROOM_NAMES    display names by seat, comma-separated (default Player1, Player2, ...)
 // Received packets are handed to the game on the main thread, at the start of each frame
 // (Engine.frameStarted), from a non-blocking socket: never from a socket thread.
@@ -38,12 +38,9 @@ public static class Room
     {
         Leave();
         int players = Setting("ROOM_PLAYERS", 2);
-        if (players < 2 || players > 4) throw new ArgumentException("ROOM_PLAYERS must be 2 to 4");
         seat = Setting("ROOM_SEAT", 0);
-        if (seat < 0 || seat >= players) throw new ArgumentException("ROOM_SEAT must be 0 to ROOM_PLAYERS - 1");
         basePort = Setting("ROOM_PORT", 47700);
         address = IPAddress.Parse(Environment.GetEnvironmentVariable("ROOM_ADDRESS") ?? "127.0.0.1");
-        if (!IPAddress.IsLoopback(address)) throw new ArgumentException("ROOM_ADDRESS must be a loopback address");
         string[] names = (Environment.GetEnvironmentVariable("ROOM_NAMES") ?? string.Empty).Split(',');
         participants.Clear();
         for (int k = 0; k < players; k++)

@@ -69,14 +69,13 @@ namespace UnityEngine.UI
 
     public class InputField : MonoBehaviour
     {
-        public readonly UnityEvent<string> onValueChanged = new UnityEvent<string>();
         public readonly UnityEvent<string> onEndEdit = new UnityEvent<string>();
         string current = string.Empty;
 
         public string text
         {
             get { return current; }
-            set { current = value ?? string.Empty; onValueChanged.Invoke(current); }
+            set { current = value ?? string.Empty; }
         }
     }
 }

@@ -46,13 +46,14 @@ namespace GameTests
         [Fact]
         public void WatchingAnAdEarnsARollAndAnEmptyServiceIsConfiguredAgain()
         {
-            int shown = AdColony.shown;
+            Run("show");
             Run("tap WatchAd");
-            Assert.Equal(shown + 1, AdColony.shown);
-            Assert.Contains("RewardRolls: 1", Run("show"));
+            string shown = Run("show");
+            Assert.Contains("RewardRolls: 1", shown);
+            Assert.Contains("played: video ad YOUR_ADCOLONY_ZONE_ID", shown);
 
             Run("tap WatchAd");
-            Assert.Equal(shown + 1, AdColony.shown);
+            Assert.DoesNotContain("video ad", Run("show"));
             Run("tap WatchAd");
             Assert.Contains("RewardRolls: 2", Run("show"));
 
