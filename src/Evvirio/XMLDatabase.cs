@@ -35,25 +35,19 @@ namespace Evvirio
         {
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(Resources.Load<TextAsset>("BoardData").text);
-            foreach (XmlElement card in doc.GetElementsByTagName("card"))
+            foreach (XmlElement card in doc.SelectNodes("board/card"))
             {
                 int k = int.Parse(card.GetAttribute("index"));
                 names[k] = card.GetAttribute("name");
                 kinds[k] = card.GetAttribute("kind");
-                prices[k] = number(card, "price");
-                rents[k] = number(card, "rent");
-                mortgages[k] = number(card, "mortgage");
-                amounts[k] = number(card, "amount");
+                int.TryParse(card.GetAttribute("price"), out prices[k]);
+                int.TryParse(card.GetAttribute("rent"), out rents[k]);
+                int.TryParse(card.GetAttribute("mortgage"), out mortgages[k]);
+                int.TryParse(card.GetAttribute("amount"), out amounts[k]);
             }
             propertycard.SetActive(false);
             finecard.SetActive(false);
             moneycard.SetActive(false);
-        }
-
-        static int number(XmlElement card, string attribute)
-        {
-            string value = card.GetAttribute(attribute);
-            return value == string.Empty ? 0 : int.Parse(value);
         }
 
         public int getMortProperty(string name)
