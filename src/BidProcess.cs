@@ -70,6 +70,7 @@ public class BidProcess : MonoBehaviour
         Bid.myamount.minValue = 1;
         Bid.myamount.value = 1;
         FoldBtn = true;
+        eligbleforbit = true;
         // The slider cannot exceed the local player's current money.
         Bid.myamount.maxValue = TotalAmountProperty.GetThemyamount();
         Bid.BidamountSettxt();
@@ -108,6 +109,7 @@ public class BidProcess : MonoBehaviour
         Bid.myamount.maxValue = TotalAmountProperty.GetThemyamount();
         bitBtn = true;
         FoldBtn = true;
+        eligbleforbit = true;
         Bid.DisableEnableBtn();
         Bid.BidamountSettxt();
         StatusManager.SetBool("p0live", false);
@@ -175,16 +177,16 @@ public class BidProcess : MonoBehaviour
         {
             return;
         }
-        p1 = data[5];
-        p2 = data[6];
-        p3 = data[7];
-        p4 = data[8];
         string amount = String.Empty;
         if (StatusManager.GetBool("oneexe"))
         {
             whotheylive();
             StatusManager.SetBool("oneexe", false);
         }
+        p1 = data[5];
+        p2 = data[6];
+        p3 = data[7];
+        p4 = data[8];
         
         int count = Convert.ToInt32(data[2]);
         int condition = 0;
@@ -225,9 +227,9 @@ public class BidProcess : MonoBehaviour
             bitBtn = false;
             Bid.DisableEnableBtn();
         }
-        // If the player cannot afford the current bid, bidding is blocked and only fold stays
-        // bright. DisableEnableBtn above has already run, and this overrides its colours.
-        if (TotalAmountProperty.GetThemyamount() >= result)
+        // If the player cannot afford the next bid (result + 1), bidding is blocked and only fold
+        // stays bright. DisableEnableBtn above has already run, and this overrides its colours.
+        if (TotalAmountProperty.GetThemyamount() > result)
         {
             eligbleforbit = true;
         }

@@ -346,6 +346,15 @@ namespace GameTests
             Assert.Contains("panels: \n", shown);
             Assert.Contains("owners: Madrid=0", shown);
             Assert.Contains("Ann: $11240", shown);
+
+            // Priced out before, this client opens the next auction and may bid in it.
+            Send(NEXTTURN, 1);
+            Seed(0);
+            Roll();
+            Run("tap Auction");
+            Received();
+            Run("tap Bid");
+            Assert.Equal(BID, Received().Single()[0]);
         }
 
         [Fact]
