@@ -59,7 +59,7 @@ public class DiceRolling : MonoBehaviour
     }
     SpriteRenderer die;
 
-    void FixedUpdate()
+    void Update()
     {
         // Uses a 3D raycast even though the die has a Rigidbody2D, so the hit must come from a 3D
         // collider.
@@ -183,8 +183,8 @@ public class DiceRolling : MonoBehaviour
             _totalTime = 0f;
             _intervalTime = 0f;
         }
-        // Force is applied for the first 35 physics steps, and velocity is damped each step so the
-        // die slides only a short way.
+        // Force is applied for the first 35 frames, and velocity is damped each frame so the die
+        // slides only a short way.
         if (move_true)
         {
             if (cout < 35)
@@ -243,6 +243,7 @@ public class DiceRolling : MonoBehaviour
 
     public void other_dic_roll_out()
     {
+        _curDie = RecevingProcess.dicenumber;
         // RecevingProcess.dicenumber must index Dice.
         die.sprite = Dice[RecevingProcess.dicenumber];
         XMLNetDB.dicevalue = RecevingProcess.dicenumber;

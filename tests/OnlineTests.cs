@@ -130,6 +130,7 @@ namespace GameTests
             PeerRolls(2);
             string shown = Run("show");
             Assert.Contains("die: face3", shown);
+            Assert.Equal(2, XMLNetDB.dicevalue);
             Assert.Contains("tokens: p1 on 3, p2 on 0,", shown);
             Assert.Contains("sound collider", shown);
         }
