@@ -72,12 +72,12 @@ public class Mover0 : MonoBehaviour
 		if (Vector3.Distance (startPos, endPos) > 0.1f) {
             Debug.Log("now");
 					// Smoothly move towards target:
-			transform.position = Vector3.Lerp (startPos, endPos, 0.078f);
+			transform.position = Vector3.Lerp (startPos, endPos, speed * Time.deltaTime);
 			
 		}
 				else {
 			// Check if waiting is required on current waypoint:
-			if (currentWaypoint.waitSeconds > 0) {
+			if (currentWaypoint.waitSeconds > 0 && number_of_move > 1) {
 				Pause ();                                    // Yep, waits
 				Invoke ("Pause", currentWaypoint.waitSeconds);    // Gentleman's waiting
 																  //Wait in seconds
@@ -108,7 +108,7 @@ public class Mover0 : MonoBehaviour
 		}
 				else {   // Else performs a linear movement.
 			if((!inReverse && (currentIndex + 1 >= wayPoints.Length)) ||
-			   (inReverse && (currentIndex == 1))) {   // Changes the direction if end or start is reached
+			   (inReverse && (currentIndex <= 1))) {   // Changes the direction if end or start is reached
 				inReverse = !inReverse;
 			}
 			currentIndex = (!inReverse) ? currentIndex + 1 : currentIndex - 1; // Else does what it is told.

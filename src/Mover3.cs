@@ -70,12 +70,12 @@ public class Mover3 : MonoBehaviour
 		if (Vector3.Distance (startPos, endPos) > 0.1f) {
             Debug.Log("now");
 		// Smoothly move towards target:
-			transform.position = Vector3.Lerp (startPos, endPos, 0.078f);
+			transform.position = Vector3.Lerp (startPos, endPos, speed * Time.deltaTime);
 			
 		}
 		else {
 			// Check if waiting is required on current waypoint:
-			if (currentWaypoint.waitSeconds > 0) {
+			if (currentWaypoint.waitSeconds > 0 && number_of_move > 1) {
 				Pause ();                                    // Yep, waits
 				Invoke ("Pause", currentWaypoint.waitSeconds);    // Gentleman's waiting
 				//Wait in seconds
@@ -105,9 +105,10 @@ public class Mover3 : MonoBehaviour
 			}
 		}
 		else {   // Else performs a linear movement.
-			// The linear direction flips at index 1, so index 0 is skipped when going back.
+			// The linear direction flips at index 1 (or 0, where the token starts), so index 0 is
+			// skipped when going back.
 			if((!inReverse && (currentIndex + 1 >= wayPoints.Length)) ||
-			   (inReverse && (currentIndex == 1))) {   // Changes the direction if end or start is reached
+			   (inReverse && (currentIndex <= 1))) {   // Changes the direction if end or start is reached
 				inReverse = !inReverse;
 			}
 			currentIndex = (!inReverse) ? currentIndex + 1 : currentIndex - 1; // Else does what it is told.

@@ -69,7 +69,7 @@ namespace GameTests
         byte[] Roll()
         {
             Run("swipe");
-            Run("wait 6");
+            Run("wait 8");
             return Received().Single(p => p[0] == ROLL);
         }
 
@@ -77,7 +77,7 @@ namespace GameTests
         void PeerRolls(int face)
         {
             Send(ROLL, (byte)(1 - mySeat), (byte)face);
-            Run("wait 6");
+            Run("wait 8");
         }
 
         /// <summary>[0] kind, [1..4], [5..8], then the amount one decimal digit a byte.</summary>

@@ -233,7 +233,7 @@ namespace GameTests
         public void AComputerShortOfMoneyLeavesTheTileToTheRichestOther()
         {
             Saved(() => { MyTotalAmount.p1amount = 100; MyTotalAmount.p3amount = 13000; MoveController.whonext = 1; });
-            Run("wait 6");
+            Run("wait 8");
             string sold = Run("show");
             Assert.Contains("=3", sold);
             Assert.Contains("P1Amount: $100", sold);
@@ -323,7 +323,7 @@ namespace GameTests
             Assert.Equal(255, TintOf("Bangkok").g);
             Assert.Equal(1f, GameObject.Find("p1Img_c").GetComponent<Image>().color.a);
 
-            Run("wait 6");
+            Run("wait 8");
             // Player 2 sold Tokyo only, which brought it back above zero.
             Assert.Equal(2, MyTotalAmount.Mortproperty["Tokyo"]);
             Assert.False(MyTotalAmount.Mortproperty.ContainsKey("Seoul"));
@@ -350,7 +350,7 @@ namespace GameTests
                 MyTotalAmount.p3amount = -5000;
                 MoveController.whonext = 3;
             });
-            Run("wait 7");
+            Run("wait 9");
             string won = Run("show");
             Assert.Contains("panels: WinPanel", won);
             Assert.Contains("WinTitle: You Won", won);
@@ -465,6 +465,12 @@ namespace GameTests
             Run("tap Pause");
             Run("wait 5");
             Assert.Contains("p2 on 0", Run("show"));
+            Run("tap Pause");
+            Run("wait 2.2");
+            Run("tap Pause");
+            Vector3 walking = Host.tokens[1].transform.position;
+            Run("wait 2");
+            Assert.Equal(walking, Host.tokens[1].transform.position);
             Run("tap Pause");
             Run("wait 3");
             Assert.DoesNotContain("p2 on 0", Run("show"));

@@ -78,11 +78,11 @@ namespace Evvirio
             Vector3 endPos = currentWaypoint.transform.position;
             if (Vector3.Distance(startPos, endPos) > 0.1f)
             {
-                transform.position = Vector3.Lerp(startPos, endPos, 0.078f);
+                transform.position = Vector3.Lerp(startPos, endPos, speed * Time.deltaTime);
             }
             else
             {
-                if (currentWaypoint.waitSeconds > 0)
+                if (currentWaypoint.waitSeconds > 0 && number_of_move > 1)
                 {
                     Pause();
                     Invoke("Pause", currentWaypoint.waitSeconds);
@@ -117,7 +117,7 @@ namespace Evvirio
             else
             {
                 if ((!inReverse && (currentIndex + 1 >= wayPoints.Length)) ||
-                   (inReverse && (currentIndex == 1)))
+                   (inReverse && (currentIndex <= 1)))
                 {
                     inReverse = !inReverse;
                 }
