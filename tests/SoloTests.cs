@@ -99,6 +99,12 @@ namespace GameTests
             Assert.DoesNotContain("SoloMenu", Run("show"));
             Assert.Equal("avatar1", Db.avatarImg[0].name);
             Assert.Equal("house2", Db.house_ID[0].name);
+
+            // The next launch picks no house set: the default one, with its ids and colours.
+            Restart();
+            Start();
+            Assert.Equal(new[] { 0, 1, 2, 3 }, new[] { MainController.p1id, MainController.p2id, MainController.p3id, MainController.p4id });
+            Assert.Equal(13, ((Color32)GameObject.Find("playereffect0").GetComponent<ParticleSystem>().startColor).r);
         }
 
         [Fact]

@@ -255,9 +255,8 @@ namespace Evvirio
         }
 
         /// <summary>
-        /// Default house set used by GameStart. It fills house_ID in the same order as H1select but
-        /// leaves the p1id..p4id values and particle colours as they already are, and it does not
-        /// update the menu images.
+        /// Default house set used by GameStart. It fills house_ID, the p1id..p4id values and the
+        /// particle colours as H1select does, but it does not update the menu images.
         /// </summary>
         public void H5select()
         {
@@ -265,6 +264,15 @@ namespace Evvirio
             dbimgcall.house_ID[1] = HouseIcon[1];
             dbimgcall.house_ID[2] = HouseIcon[2];
             dbimgcall.house_ID[3] = HouseIcon[3];
+
+            p1id = 0;
+            p2id = 1;
+            p3id = 2;
+            p4id = 3;
+            playerParticle[0].GetComponent<ParticleSystem>().startColor = new Color32(13,255,20,255);
+            playerParticle[1].GetComponent<ParticleSystem>().startColor = new Color32(59,13,255,255);
+            playerParticle[2].GetComponent<ParticleSystem>().startColor = new Color32(255,13,13,255);
+            playerParticle[3].GetComponent<ParticleSystem>().startColor = new Color32(255,208,13,255);
 
             house_method_no = 4;
         }
