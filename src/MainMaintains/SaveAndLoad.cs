@@ -192,8 +192,9 @@ public class SaveAndLoad : MonoBehaviour
             // The binder limits which types the file may create while it is read.
             bf.Binder = new SaveDataBinder();
             FileStream file = File.Open(Application.persistentDataPath + "/mcdata.dat", FileMode.Open);
-            PlayerDataInfo data = (PlayerDataInfo)bf.Deserialize(file);
-            file.Close();
+            PlayerDataInfo data;
+            try { data = (PlayerDataInfo)bf.Deserialize(file); }
+            finally { file.Close(); }
              MyTotalAmount.useramount=data.useramount;
             MyTotalAmount.p1amount=data.p1amount;
             MyTotalAmount.p2amount=data.p2amount;
@@ -300,10 +301,15 @@ sealed class SaveDataBinder : SerializationBinder
         {
             return typeof(PlayerDataInfo);
         }
-        // Needed for the dictionaries stored in PlayerDataInfo.
+        // Needed for the dictionaries stored in PlayerDataInfo, whose parts take only string and
+        // int as type arguments.
         if (assemblyName.StartsWith("mscorlib") && typeName.StartsWith("System.Collections.Generic."))
         {
-            return System.Type.GetType(typeName + ", " + assemblyName);
+            System.Type type = System.Type.GetType(typeName + ", " + assemblyName);
+            if (type != null && System.Array.TrueForAll((type.IsArray ? type.GetElementType() : type).GetGenericArguments(), t => t == typeof(string) || t == typeof(int)))
+            {
+                return type;
+            }
         }
         throw new SerializationException("Unexpected type in save data: " + typeName);
     }
