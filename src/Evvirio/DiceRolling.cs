@@ -67,17 +67,19 @@ namespace Evvirio
         }
 
         public static Vector2 cur_dir;
-        void FixedUpdate()
+        void Update()
         {
             // gamefinish is a one-shot latch, so UserWin runs only once even though this check
-            // repeats every physics step.
+            // repeats every frame.
             if (MyTotalAmount.livep2 && MyTotalAmount.livep3 && MyTotalAmount.livep4 && gamefinish)
             {
                 gamefinish = false;
                 winbuy.UserWin();
             }
 
-            if (MoveController.GetBool("gamecontinue"))
+            // The touch is read each frame, so no phase is missed; nothing here runs while the
+            // pause holds time at zero.
+            if (MoveController.GetBool("gamecontinue") && Time.timeScale > 0)
             {
                 if (MoveController.GetBool("P1"))
                 {
@@ -186,8 +188,8 @@ namespace Evvirio
                 //// dice
                 if (move_true)
                 {
-                    // Force is applied for the first 35 physics steps only. Multiplying velocity
-                    // by 0.025 each step keeps the die from sliding far, and cout is reset when
+                    // Force is applied for the first 35 frames only. Multiplying velocity by
+                    // 0.025 each frame keeps the die from sliding far, and cout is reset when
                     // move_stop ends the roll.
                     if (cout < 35)
                     {
@@ -219,7 +221,7 @@ namespace Evvirio
 
         public void DieImage_Click()
         {
-            // A roll cannot start while _dieRolled is set. It is cleared on the next step after
+            // A roll cannot start while _dieRolled is set. It is cleared on the next frame after
             // rolling stops.
             if (!_dieRolled)
             {
