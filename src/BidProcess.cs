@@ -63,10 +63,10 @@ public class BidProcess : MonoBehaviour
         }
         result = 0;
         Bid.propertyvalue.text = string.Empty + XMLNetDB.landamount;
-        int gm = Convert.ToInt32(AcData[2]);
-        int wt = Convert.ToInt32(AcData[1]);
+        int canbid = AcData[2];
+        int bidder = AcData[1];
         AcutionPanel.SetActive(true);
-        WhohaveBit(wt);
+        WhohaveBit(bidder);
         Bid.myamount.minValue = 1;
         Bid.myamount.value = 1;
         FoldBtn = true;
@@ -74,7 +74,7 @@ public class BidProcess : MonoBehaviour
         // The slider cannot exceed the local player's current money.
         Bid.myamount.maxValue = TotalAmountProperty.GetThemyamount();
         Bid.BidamountSettxt();
-        if(gm == 0)
+        if(canbid == 0)
         {
             bitBtn = false;
             Bid.DisableEnableBtn();
@@ -188,22 +188,21 @@ public class BidProcess : MonoBehaviour
         p3 = data[7];
         p4 = data[8];
         
-        int count = Convert.ToInt32(data[2]);
-        int condition = 0;
+        int index = 0;
         // The digits are concatenated as decimal text, so bytes 1,2,5 after index 9 give "125". A
         // byte over 9 adds several characters, and TryParse then yields 0 on overflow or empty
         // text.
         foreach (int n in data)
         {
-            if(condition >=9)
+            if(index >=9)
             {
             amount += n.ToString();
             }
-            condition++;
+            index++;
         }
         Int32.TryParse(amount, out result);
-        int wh = Convert.ToInt32(data[1]);
-        int pl = Convert.ToInt32(data[4]);
+        int nextbidder = data[1];
+        int sender = data[4];
         // Once this player has folded, FoldBtn stays false and the slider and labels stop
         // updating.
         if (FoldBtn)
@@ -212,12 +211,12 @@ public class BidProcess : MonoBehaviour
             // minimum to 41.
             Bid.myamount.minValue = result + 1;
             Bid.myamount.maxValue = TotalAmountProperty.GetThemyamount();
-            Bid.mytextvalue[pl].text ="$"+result;
+            Bid.mytextvalue[sender].text ="$"+result;
         }
         
 
-        WhohaveBit(wh);
-        if (StartGame.playerid == wh)
+        WhohaveBit(nextbidder);
+        if (StartGame.playerid == nextbidder)
         {
             bitBtn = true;
             Bid.DisableEnableBtn();
@@ -240,10 +239,10 @@ public class BidProcess : MonoBehaviour
             Bid.bidbtnGO.color = new Color32(255, 255, 255, 85);
             Bid.foldGO.color = new Color32(255,255,255,255);
         }
-        int holdcondition = Convert.ToInt32(data[3]);
-        if (holdcondition == 1)
+        int folded = data[3];
+        if (folded == 1)
         {
-            otherFoldReceived(pl);
+            otherFoldReceived(sender);
         }
     }
 
