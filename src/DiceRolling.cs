@@ -15,7 +15,7 @@ public class DiceRolling : MonoBehaviour
     private Vector2 firstPressPos;
     private Vector2 secondPressPos;
     private Vector2 currentSwipe;
-    private int cout=0;
+    private int count=0;
     // Use this for initialization
     void Start()
     {
@@ -187,19 +187,19 @@ public class DiceRolling : MonoBehaviour
         // slides only a short way.
         if (move_true)
         {
-            if (cout < 35)
+            if (count < 35)
             {
 				rigidbody.isKinematic = false;
 				rigidbody.AddForce(cur_dir * (50f + rollspeed));
 				rigidbody.velocity *= 0.025f;
             }
-            cout++;
+            count++;
         }
         if (move_stop)
         {
             move_true = false;
 			rigidbody.isKinematic = true;
-            cout = 0;
+            count = 0;
         }
 
     }

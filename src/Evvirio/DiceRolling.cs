@@ -16,7 +16,7 @@ namespace Evvirio
 
         public float movespeed = 150;
        
-        private int cout = 0;
+        private int count = 0;
 
         public Sprite[] Dice;
 
@@ -189,22 +189,22 @@ namespace Evvirio
                 if (move_true)
                 {
                     // Force is applied for the first 35 frames only. Multiplying velocity by
-                    // 0.025 each frame keeps the die from sliding far, and cout is reset when
+                    // 0.025 each frame keeps the die from sliding far, and count is reset when
                     // move_stop ends the roll.
-                    if (cout < 35)
+                    if (count < 35)
                     {
                         rigidbody.isKinematic = false;
                         rigidbody.AddForce(cur_dir * (50f + rollspeed));
                         rigidbody.velocity *= 0.025f;
                     }
-                    cout++;
+                    count++;
                 }
 
                 if (move_stop)
                 {
                     move_true = false;
                     rigidbody.isKinematic = true;
-                    cout = 0;
+                    count = 0;
                 }
             }
         }
