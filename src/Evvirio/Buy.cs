@@ -155,7 +155,7 @@ namespace Evvirio
                 case 1:
                     MyTotalAmount.p1amount -= amount;
                     MyTotalAmount.whohaveproperty.Add(place_id, id);
-                    GameObject.Find(place_id).GetComponent<SpriteRenderer>().sprite = dbfuncall.house_ID[(id)];
+                    GameObject.Find(place_id).GetComponent<SpriteRenderer>().sprite = dbfuncall.house_ID[id];
                     MyTotalAmount.alluseramount_update();
                     // Only player 1 gets the sell-off check after buying here; players 2 and 3 do
                     // not.
@@ -167,7 +167,7 @@ namespace Evvirio
                 case 2:
                     MyTotalAmount.p2amount -= amount;
                     MyTotalAmount.whohaveproperty.Add(place_id, id);
-                    GameObject.Find(place_id).GetComponent<SpriteRenderer>().sprite = dbfuncall.house_ID[(id)];
+                    GameObject.Find(place_id).GetComponent<SpriteRenderer>().sprite = dbfuncall.house_ID[id];
                     MyTotalAmount.alluseramount_update();
                     maincall.CallEffect(2);
                     ins.StartCoroutine(showcard_1sec());
@@ -175,7 +175,7 @@ namespace Evvirio
                 case 3:
                     MyTotalAmount.p3amount -= amount;
                     MyTotalAmount.whohaveproperty.Add(place_id, id);
-                    GameObject.Find(place_id).GetComponent<SpriteRenderer>().sprite = dbfuncall.house_ID[(id)];
+                    GameObject.Find(place_id).GetComponent<SpriteRenderer>().sprite = dbfuncall.house_ID[id];
                     MyTotalAmount.alluseramount_update();
                     maincall.CallEffect(3);
                     ins.StartCoroutine(showcard_1sec());
@@ -214,7 +214,7 @@ namespace Evvirio
                 case 1:
                     MyTotalAmount.p1amount -= amount;
                     MyTotalAmount.whohaveproperty.Add(place_id, id);
-                    GameObject.Find(place_id).GetComponent<SpriteRenderer>().sprite = dbfuncall.house_ID[(id)];
+                    GameObject.Find(place_id).GetComponent<SpriteRenderer>().sprite = dbfuncall.house_ID[id];
                     MyTotalAmount.alluseramount_update();
                     if (MoveController.whonext == 0)
                     {
@@ -228,7 +228,7 @@ namespace Evvirio
                 case 2:
                     MyTotalAmount.p2amount -= amount;
                     MyTotalAmount.whohaveproperty.Add(place_id, id);
-                    GameObject.Find(place_id).GetComponent<SpriteRenderer>().sprite = dbfuncall.house_ID[(id)];
+                    GameObject.Find(place_id).GetComponent<SpriteRenderer>().sprite = dbfuncall.house_ID[id];
                     MyTotalAmount.alluseramount_update();
                     if (MoveController.whonext == 0)
                     {
@@ -242,7 +242,7 @@ namespace Evvirio
                 case 3:
                     MyTotalAmount.p3amount -= amount;
                     MyTotalAmount.whohaveproperty.Add(place_id, id);
-                    GameObject.Find(place_id).GetComponent<SpriteRenderer>().sprite = dbfuncall.house_ID[(id)];
+                    GameObject.Find(place_id).GetComponent<SpriteRenderer>().sprite = dbfuncall.house_ID[id];
                     MyTotalAmount.alluseramount_update();
                     if (MoveController.whonext == 0)
                     {
@@ -670,7 +670,7 @@ namespace Evvirio
                 sl_winamount = MyTotalAmount.p1amount;
                 Declare.SetActive(false);
                 Donepanel.SetActive(false);
-                PlayerIm.sprite = dbfuncall.avatarImg[(1)]; houseIm.sprite = dbfuncall.house_ID[(1)];
+                PlayerIm.sprite = dbfuncall.avatarImg[1]; houseIm.sprite = dbfuncall.house_ID[1];
                 wintitle.text = "Player 1 Won";
                 winamount.text = "$" + MyTotalAmount.p1amount;
 
@@ -685,7 +685,7 @@ namespace Evvirio
                 sl_winamount = MyTotalAmount.p2amount;
                 Declare.SetActive(false);
                 Donepanel.SetActive(false);
-                PlayerIm.sprite = dbfuncall.avatarImg[(2)]; houseIm.sprite = dbfuncall.house_ID[(2)];
+                PlayerIm.sprite = dbfuncall.avatarImg[2]; houseIm.sprite = dbfuncall.house_ID[2];
                 wintitle.text = "Player 2 Won";
                 winamount.text = "$" + MyTotalAmount.p2amount;
                 MainController.Totalloss++;
@@ -698,7 +698,7 @@ namespace Evvirio
                 sl_winamount = MyTotalAmount.p3amount;
                 Declare.SetActive(false);
                 Donepanel.SetActive(false);
-                PlayerIm.sprite = dbfuncall.avatarImg[(3)]; houseIm.sprite = dbfuncall.house_ID[(3)];
+                PlayerIm.sprite = dbfuncall.avatarImg[3]; houseIm.sprite = dbfuncall.house_ID[3];
                 wintitle.text = "Player 3 Won";
                 winamount.text = "$" + MyTotalAmount.p3amount;
 
@@ -732,7 +732,7 @@ namespace Evvirio
             sl_winamount = MyTotalAmount.useramount;
             winpanelOpened = true;
             TradeSell.howmanyland();
-            PlayerIm.sprite = dbfuncall.avatarImg[(0)]; houseIm.sprite = dbfuncall.house_ID[(0)];
+            PlayerIm.sprite = dbfuncall.avatarImg[0]; houseIm.sprite = dbfuncall.house_ID[0];
             wintitle.text = "You Won";
             winamount.text = "$" + MyTotalAmount.useramount;
             MainController.TotalAmount += MyTotalAmount.useramount;
@@ -827,7 +827,7 @@ namespace Evvirio
             Donepanel.SetActive(false);
             MoveController.disableroll();
             MoveController.SetBool("gamecontinue", false);
-            PlayerIm.sprite = dbfuncall.avatarImg[(winindexnum)]; houseIm.sprite = dbfuncall.house_ID[(winindexnum)];
+            PlayerIm.sprite = dbfuncall.avatarImg[winindexnum]; houseIm.sprite = dbfuncall.house_ID[winindexnum];
             if (winindexnum == 0)
             {
                 wintitle.text = "You Won";

@@ -623,7 +623,7 @@ namespace Evvirio
             else
             {
                 UserName.text = string.Empty + IfUser.text;
-                MoveController.username = IfUser.text.ToString();
+                MoveController.username = IfUser.text;
             }
         }
 

@@ -64,8 +64,7 @@ public class MainMenuScense : MonoBehaviour {
     /// </summary>
     public static bool GetBoolMain(string key)
     {
-        int tmp = PlayerPrefs.GetInt(key);
-        if (tmp == 1)
+        if (PlayerPrefs.GetInt(key) == 1)
         {
             return true;
         }
