@@ -157,7 +157,7 @@ namespace UnityEngine
             {
                 foreach (MonoBehaviour b in Behaviours().Where(b => b.started)) Call(b, "FixedUpdate");
                 foreach (Rigidbody2D body in objects.SelectMany(o => o.Components).OfType<Rigidbody2D>())
-                    if (!body.isKinematic) body.transform.position += (Vector3)(body.velocity * Time.deltaTime);
+                    if (!body.isKinematic) body.transform.position += body.velocity * Time.deltaTime;
             }
             foreach (MonoBehaviour b in Behaviours().Where(b => b.started)) Call(b, "Update");
             foreach (PendingInvoke i in invokes.Where(i => i.due <= Time.time).ToList())
